@@ -259,12 +259,14 @@ public class Titan_PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the arrow touches the player and on respawn. It also resets the pullback speed.
+    /// Called when the arrow touches the player and on respawn. It also resets the pullback speed
+    /// and ends the pull, so the next shot is not pulled back in its first frame.
     /// </summary>
     public void PickUpArrow()
     {
         Destroy(arrow, 0);
         onPlayer = true;
+        dragging = false;
         arrowPullbackSpeed = 4;
     }
 
