@@ -254,11 +254,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         /// <summary>
         /// Keeps the world position, as Unity does by default.
