@@ -28,7 +28,7 @@ public class FinalFightStart : MonoBehaviour
             audio.clip = song;
             audio.Play();
             audioAnim.SetBool("playing", true);
-            StartCoroutine(boss.StartFight());
+            boss.StartCoroutine(boss.StartFight());
         }
     }
 }

@@ -261,7 +261,7 @@ public class FireBossFight : MonoBehaviour
 
     protected void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.tag == "Arrow")
+        if (collision.tag == "Arrow" && currentHP > 0)
         {
             TakeDamage();
         }

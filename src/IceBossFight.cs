@@ -90,8 +90,8 @@ public class IceBossFight : MonoBehaviour
         isFighting = false;
         playerScript.SetSlowedSpeed(startSlow);
         waitingTime = startWaitingTime;
-        icicleWall.RebuildWall();
         icicleWall.UpdateHealth(wallStartHealth);
+        icicleWall.RebuildWall();
         currentBurrowedTime = startBurrowedTime;
         currentThornCount = startThornCount;
         dungeonBlock.SetActive(false);

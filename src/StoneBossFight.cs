@@ -75,16 +75,16 @@ public class StoneBossFight : MonoBehaviour
         {
             StartPhase2();
         }
-        // Invincibility lasts until the timer counts down to zero, then the sprite returns to its
-        // phase colour.
-        if(invincibleCurrent <= 0 && isInvincible)
-        {
-            isInvincible = false;
-            renderer.color = currentColor;
-        }
-        else if(invincibleCurrent > 0)
+        // Hit invincibility lasts until the timer counts down to zero, then the sprite returns to
+        // its phase colour. The intro's invincibility is left to FightStart.
+        if(invincibleCurrent > 0)
         {
             invincibleCurrent -= Time.deltaTime;
+            if(invincibleCurrent <= 0)
+            {
+                isInvincible = false;
+                renderer.color = currentColor;
+            }
         }
         
     }
@@ -167,6 +167,7 @@ public class StoneBossFight : MonoBehaviour
         bossCurrentHP--;
         if(bossCurrentHP <= 0)
         {
+            isInvincible = true;
             BossDeath();
         }
         else

@@ -112,7 +112,7 @@ public class StoneIceBossTests
         ShootAndPull();
         Engine.Run(1.6f);
         ShootAndPull();
-        Assert.True(boss.bossCurrentHP <= 0);
+        Assert.Equal(0, boss.bossCurrentHP);
         Assert.False(boss.audio.isPlaying);
         Engine.Run(1.7f);
         Assert.True(boss.gameObject.activeSelf);
