@@ -20,6 +20,12 @@ public class FarmTests
         Play.Move(0, 1, 1f);
     }
 
+    static void UseSlot(KeyCode slot)
+    {
+        Play.Press(slot);
+        Play.Press(KeyCode.E);
+    }
+
     /// <summary>
     /// Sleeps in the bed for one night and comes back to where the player stood.
     /// </summary>
@@ -172,19 +178,16 @@ public class FarmTests
         WalkToField();
         Play.Press(KeyCode.E);
         Assert.Equal("Summer_Plowed", Tiles.GetTileName(Cell));
-        Play.Press(KeyCode.Alpha2);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha2);
         Assert.Equal("seed_planted", Tiles.GetTileName(Cell));
         Assert.Equal(4, toolbar.slots[1].count);
         Assert.Equal("4", Shown("Count2"));
         Sleep();
-        Play.Press(KeyCode.Alpha3);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha3);
         Assert.Equal("seed_halfgrown", Tiles.GetTileName(Cell));
         Sleep();
         Assert.Equal("seed_grown", Tiles.GetTileName(Cell));
-        Play.Press(KeyCode.Alpha4);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha4);
         Assert.Equal("Interactable", Tiles.GetTileName(Cell));
         Assert.Equal("Turnip", toolbar.slots[3].itemName);
         Assert.Equal("1", Shown("Count4"));
@@ -196,27 +199,21 @@ public class FarmTests
         Play.Load(2);
         Inventory toolbar = Farmer.inventory.toolbar;
         WalkToField();
-        Play.Press(KeyCode.Alpha2);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha2);
         Assert.Equal("Interactable", Tiles.GetTileName(Cell));
         Assert.Equal(5, toolbar.slots[1].count);
-        Play.Press(KeyCode.Alpha1);
-        Play.Press(KeyCode.E);
-        Play.Press(KeyCode.Alpha3);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha1);
+        UseSlot(KeyCode.Alpha3);
         Assert.Equal("Summer_Plowed", Tiles.GetTileName(Cell));
-        Play.Press(KeyCode.Alpha2);
-        Play.Press(KeyCode.E);
-        Play.Press(KeyCode.Alpha3);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha2);
+        UseSlot(KeyCode.Alpha3);
         Assert.Equal("seed_planted", Tiles.GetTileName(Cell));
         Sleep();
         Play.Press(KeyCode.E);
         Engine.Run(1);
         Assert.Equal("seed_halfgrown", Tiles.GetTileName(Cell));
         Sleep();
-        Play.Press(KeyCode.Alpha1);
-        Play.Press(KeyCode.E);
+        UseSlot(KeyCode.Alpha1);
         Assert.Equal("seed_grown", Tiles.GetTileName(Cell));
         Assert.Equal("Hoe", toolbar.slots[0].itemName);
     }

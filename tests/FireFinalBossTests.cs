@@ -80,11 +80,7 @@ public class FireFinalBossTests
         Engine.Run(0.3f);
         Play.Move(0, 1, 1);
         Assert.True(boss.fighting);
-        Assert.True(texts.textBox.activeSelf);
-        Assert.Equal(texts.fireBoss, texts.mesh.text);
-        Assert.Equal("FireTheme", boss.audio.clip.name);
-        Assert.True(boss.audio.isPlaying);
-        Assert.True(boss.dungeonBlock.activeSelf);
+        Play.AssertFightStarted(texts.fireBoss, boss.audio, "FireTheme", boss.dungeonBlock);
         Play.Move(0, 1, 2.5f);
         Assert.False(ring.activeSelf);
         WaitFor(() => ring.activeSelf, 2.5f);
@@ -205,11 +201,7 @@ public class FireFinalBossTests
         Play.Teleport(new Vector3(0, 100, 0));
         Play.Move(0, 1, 1);
         Assert.True(boss.isFighting);
-        Assert.True(texts.textBox.activeSelf);
-        Assert.Equal(texts.finalBoss, texts.mesh.text);
-        Assert.Equal("FinalTheme", boss.audio.clip.name);
-        Assert.True(boss.audio.isPlaying);
-        Assert.True(boss.dungeonBlock.activeSelf);
+        Play.AssertFightStarted(texts.finalBoss, boss.audio, "FinalTheme", boss.dungeonBlock);
         Play.Move(0, 1, 2.5f);
         Assert.False(shield[0].activeSelf);
         WaitFor(() => shield[0].activeSelf, 0.5f);

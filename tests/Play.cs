@@ -51,6 +51,18 @@ static class Play
     }
 
     /// <summary>
+    /// A boss fight has started: its text shows, its song plays and its block closes the way out.
+    /// </summary>
+    public static void AssertFightStarted(string text, AudioSource audio, string song, GameObject block)
+    {
+        BossTextManager texts = TitanManager.instance.textManager;
+        Assert.True(texts.textBox.activeSelf);
+        Assert.Equal(text, texts.mesh.text);
+        Assert.Equal(song, audio.clip.name);
+        Assert.True(audio.isPlaying && block.activeSelf);
+    }
+
+    /// <summary>
     /// Puts the player's object on a spot, as walking there would.
     /// </summary>
     public static void Teleport(Vector3 position)

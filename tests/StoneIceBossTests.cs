@@ -81,10 +81,7 @@ public class StoneIceBossTests
         WalkIn(-1, 1);
         StoneBossFight boss = Play.Find<StoneBossFight>();
         StoneFightStart start = Play.Find<StoneFightStart>();
-        Assert.True(Texts.textBox.activeSelf);
-        Assert.Equal(Texts.stoneBoss, Texts.mesh.text);
-        Assert.Equal("StoneTheme", boss.audio.clip.name);
-        Assert.True(boss.audio.isPlaying && boss.entranceBlock.activeSelf);
+        Play.AssertFightStarted(Texts.stoneBoss, boss.audio, "StoneTheme", boss.entranceBlock);
         Vector3 stood = At;
         Engine.Run(1.5f);
         Assert.False(Texts.textBox.activeSelf);
@@ -127,10 +124,7 @@ public class StoneIceBossTests
         IceBossFight boss = Play.Find<IceBossFight>();
         IceBossStart start = Play.Find<IceBossStart>();
         List<GameObject> wall = boss.icicleWall.icicles;
-        Assert.True(Texts.textBox.activeSelf);
-        Assert.Equal(Texts.iceBoss, Texts.mesh.text);
-        Assert.Equal("IceTheme", boss.audio.clip.name);
-        Assert.True(boss.audio.isPlaying && boss.dungeonBlock.activeSelf);
+        Play.AssertFightStarted(Texts.iceBoss, boss.audio, "IceTheme", boss.dungeonBlock);
 
         FightIce(boss, () => !wall[6].activeSelf);
         Assert.Equal(boss.startThornCount, Thorns.Length);
