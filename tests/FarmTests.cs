@@ -67,6 +67,21 @@ public class FarmTests
         Play.Click("Continue");
     }
 
+    /// <summary>
+    /// Walks to the old man and hears his greeting, during which the player stands still.
+    /// </summary>
+    static OldManChat Greet()
+    {
+        Play.Load(2);
+        OldManChat oldMan = Play.Find<OldManChat>();
+        Play.Move(0, 1, 1.8f);
+        Play.Press(KeyCode.E);
+        Assert.False(oldMan.player.canWalk);
+        Talk();
+        Talk();
+        return oldMan;
+    }
+
     static void OpenShop()
     {
         Play.Press(KeyCode.E);
@@ -292,13 +307,7 @@ public class FarmTests
     [Fact]
     public void ShopGreetsThenBuysSellsInformsAndSaysGoodbye()
     {
-        Play.Load(2);
-        OldManChat oldMan = Play.Find<OldManChat>();
-        Play.Move(0, 1, 1.8f);
-        Play.Press(KeyCode.E);
-        Assert.False(oldMan.player.canWalk);
-        Talk();
-        Talk();
+        OldManChat oldMan = Greet();
         Assert.False(oldMan.chatBox.activeSelf);
         Assert.True(oldMan.player.canWalk);
 
@@ -338,12 +347,7 @@ public class FarmTests
     [Fact]
     public void ShopRefusesWithoutMoneySellsNothingAndForgetsLastVisitsLines()
     {
-        Play.Load(2);
-        OldManChat oldMan = Play.Find<OldManChat>();
-        Play.Move(0, 1, 1.8f);
-        Play.Press(KeyCode.E);
-        Talk();
-        Talk();
+        OldManChat oldMan = Greet();
         OpenShop();
         Play.Click("Buy");
         Play.Click("Seed");
