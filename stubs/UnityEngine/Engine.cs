@@ -101,7 +101,7 @@ namespace UnityEngine
                 destroyQueue.Remove(entry);
                 if (entry.obj is GameObject go)
                 {
-                    go.transform.Detach();
+                    go.transform.SetParent(null);
                     foreach (GameObject dead in Tree(go).ToList())
                     {
                         dead.destroyed = true;

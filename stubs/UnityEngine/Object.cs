@@ -56,7 +56,6 @@ namespace UnityEngine
         {
             return obj != null;
         }
-
     }
 
 #pragma warning restore CS0660, CS0661
@@ -273,12 +272,6 @@ namespace UnityEngine
         /// </summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-        }
-
-        internal void Detach()
-        {
-            parentTransform?.children.Remove(this);
-            parentTransform = null;
         }
 
         internal override void Cloned()
