@@ -1,5 +1,6 @@
-// A plain stand-in for the Unity engine: vectors, colours and the maths helpers the scripts call.
+// A plain stand-in for the Unity engine: vectors, boxes of cells, colours and the maths helpers the scripts call.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -108,6 +109,35 @@ namespace UnityEngine
         public bool Equals(Vector3Int other) => x == other.x && y == other.y && z == other.z;
         public override bool Equals(object other) => other is Vector3Int v && Equals(v);
         public override int GetHashCode() => HashCode.Combine(x, y, z);
+    }
+
+    public struct BoundsInt
+    {
+        Vector3Int position;
+        Vector3Int size;
+
+        public BoundsInt(Vector3Int position, Vector3Int size)
+        {
+            this.position = position;
+            this.size = size;
+        }
+
+        public IEnumerable<Vector3Int> allPositionsWithin
+        {
+            get
+            {
+                for (int z = 0; z < size.z; z++)
+                {
+                    for (int y = 0; y < size.y; y++)
+                    {
+                        for (int x = 0; x < size.x; x++)
+                        {
+                            yield return new Vector3Int(position.x + x, position.y + y, position.z + z);
+                        }
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>

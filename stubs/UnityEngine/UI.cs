@@ -1,5 +1,6 @@
 // A plain stand-in for the Unity engine: UI images, buttons, text and tilemaps, keeping their state.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -66,5 +67,22 @@ namespace UnityEngine.Tilemaps
 
         public void SetTile(Vector3Int position, TileBase tile) => tiles[position] = tile;
         public TileBase GetTile(Vector3Int position) => tiles.TryGetValue(position, out TileBase tile) ? tile : null;
+
+        /// <summary>
+        /// The smallest box of cells that holds every tile set so far.
+        /// </summary>
+        public BoundsInt cellBounds
+        {
+            get
+            {
+                if (tiles.Count == 0)
+                {
+                    return new BoundsInt();
+                }
+                Vector3Int min = new Vector3Int(tiles.Keys.Min(c => c.x), tiles.Keys.Min(c => c.y), tiles.Keys.Min(c => c.z));
+                Vector3Int max = new Vector3Int(tiles.Keys.Max(c => c.x), tiles.Keys.Max(c => c.y), tiles.Keys.Max(c => c.z));
+                return new BoundsInt(min, new Vector3Int(max.x - min.x + 1, max.y - min.y + 1, max.z - min.z + 1));
+            }
+        }
     }
 }
