@@ -125,11 +125,14 @@ void PrintChanges()
             + (fader != null ? ", Animator \"playing\" " + fader.GetBool("playing").ToString().ToLower() : "");
     }
     // An object seen before prints what changed of it: its count (x1 when it drops to one), its places.
-    foreach (var (key, value) in screen.Where(s => !shown.TryGetValue(s.Key, out string old) || old != s.Value))
+    foreach (var (key, value) in screen)
     {
-        bool seen = shown.TryGetValue(key, out string before);
+        if (shown.TryGetValue(key, out string before) && before == value)
+        {
+            continue;
+        }
         Console.WriteLine(!key.StartsWith("object ") ? "  " + key + ": " + value
-            : !seen ? ("  + " + key.Substring(7) + " " + value).TrimEnd()
+            : before == null ? ("  + " + key.Substring(7) + " " + value).TrimEnd()
             : ("  " + key.Substring(7) + ": " + (before.StartsWith("x") && !value.StartsWith("x") ? "x1 " : "") + value).TrimEnd());
     }
     foreach (string key in shown.Keys.Where(k => !screen.ContainsKey(k)))
