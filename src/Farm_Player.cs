@@ -107,6 +107,7 @@ public class Farm_Player : MonoBehaviour
     public int SellTurnips(int turnipPricing)
     {
         int sum = inventory.SellItem(turnip);
+        GameManager.instance.uiManager.RefreshAll();
         // Money rises by the number sold times the price, e.g. 5 × 12 = 60.
         money += sum * turnipPricing;
         return sum;

@@ -324,10 +324,14 @@ public class FarmTests
         Assert.Equal((500 - 10 * price).ToString(), Shown("MoneyText"));
         Assert.False(oldMan.chatBox.activeSelf);
 
+        Farmer.inventory.Add("Toolbar", Farmer.turnip);
+        GameManager.instance.uiManager.RefreshAll();
+        Assert.Equal("1", Shown("Count4"));
         OpenShop();
         Play.Click("Sell");
         Talk();
-        Assert.Equal("500", Shown("MoneyText"));
+        Assert.Equal((500 + price).ToString(), Shown("MoneyText"));
+        Assert.Equal("", Shown("Count4"));
         OpenShop();
         Play.Click("Info");
         Engine.Run(2);
