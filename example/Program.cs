@@ -150,12 +150,13 @@ bool InWorld(GameObject go)
         && (box.isTrigger || go.GetComponent<Rigidbody2D>() != null || go.GetComponent<MonoBehaviour>() != null);
 }
 
-// Where a thing stands, and its sprite's colour where that shows other than plain white (a
-// component of 1 or more shows in full).
+// Where a thing stands, how far it is turned where it is, and its sprite's colour where that shows
+// other than plain white (a component of 1 or more shows in full).
 string Place(GameObject go)
 {
     Vector3 at = go.transform.position;
+    float turned = go.transform.rotation.eulerAngles.z;
     SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
     bool tinted = sprite != null && Math.Min(Math.Min(sprite.color.r, sprite.color.g), Math.Min(sprite.color.b, sprite.color.a)) < 1;
-    return $"({at.x:0.00}, {at.y:0.00})" + (tinted ? " " + sprite.color : "");
+    return $"({at.x:0.00}, {at.y:0.00})" + (turned != 0 ? $" turned {turned:0}°" : "") + (tinted ? " " + sprite.color : "");
 }

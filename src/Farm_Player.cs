@@ -31,8 +31,8 @@ public class Farm_Player : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.E) && tileManager != null)
         {
-            // The int cast truncates toward zero, so x = -0.5 maps to cell 0, the same as x = 0.5.
-            Vector3Int position = new Vector3Int((int) transform.position.x, (int) transform.position.y, 0);
+            // Rounding down keeps negative positions in their own cell, so x = -0.5 maps to cell -1.
+            Vector3Int position = new Vector3Int(Mathf.FloorToInt(transform.position.x), Mathf.FloorToInt(transform.position.y), 0);
             string tileName = tileManager.GetTileName(position);
 
             // Each press does at most one action; every branch returns after acting.

@@ -82,8 +82,9 @@ public class FinalBossFight : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets every phase value to its start setting so the fight can be restarted; it does not
-    /// refill the shield, StartFight does that.
+    /// Resets every phase value to its start setting so the fight can be restarted. The shield
+    /// counter is full, so arrows do nothing until the shield falls, but its turnips only show
+    /// when StartFight raises the shield.
     /// </summary>
     public void SetupFight()
     {
@@ -98,6 +99,7 @@ public class FinalBossFight : MonoBehaviour
 
         currentShield = startShield;
         currentMaxShieldCounter = startShieldCounter;
+        currentShieldCounter = currentMaxShieldCounter;
         goodProb = 0.5f;
 
         currentChannelTime = startChannelTime;
@@ -368,9 +370,9 @@ public class FinalBossFight : MonoBehaviour
 
     protected void OnTriggerEnter2D(Collider2D collision)
     {
-        // Arrows only count once every shield turnip is gone; the arrow is then given back to the
-        // player.
-        if (collision.tag == "Arrow" && currentShieldCounter <= 0)
+        // Arrows only count once every shield turnip is gone and while the boss lives; the arrow is
+        // then given back to the player.
+        if (collision.tag == "Arrow" && currentShieldCounter <= 0 && currentHP > 0)
         {
             TakeDamage();
             playerController.PickUpArrow();

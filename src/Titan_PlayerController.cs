@@ -67,6 +67,8 @@ public class Titan_PlayerController : MonoBehaviour
     [Space]
     [Header("Misc: ")]
     public bool invincible;
+    // Factor of the slow zone the player stands in, 1 outside
+    float slowFactor = 1f;
 
 
     private void Awake()
@@ -132,14 +134,14 @@ public class Titan_PlayerController : MonoBehaviour
                 }
             }
         }
-        // While the arrow is out, holding E pulls it back. Releasing E resets the pullback speed
-        // to 4.
+        // While the arrow is out, holding E pulls it back and the arrow turns to face the player.
+        // Releasing E resets the pullback speed to 4.
         if (!onPlayer)
         {
             if (Input.GetKeyDown(KeyCode.E))
             {
-                Vector2 direction = Vector2.Lerp(arrow.transform.position, player.transform.position, 0);
-                arrow.transform.Rotate(0,0,Mathf.Atan2(direction.y,direction.x) * Mathf.Rad2Deg);
+                Vector2 direction = player.transform.position - arrow.transform.position;
+                arrow.transform.rotation = Quaternion.Euler(0,0,Mathf.Atan2(direction.y,direction.x) * Mathf.Rad2Deg);
             }
             if (Input.GetKeyUp(KeyCode.E))
             {
@@ -202,13 +204,14 @@ public class Titan_PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The speed set here stays until Shoot restores the base speed when E is released.
+    /// The speed set here stays until Shoot restores the base speed when E is released; both keep a
+    /// slow zone's factor.
     /// </summary>
     void Aim()
     {
         if (aiming)
         {
-            movementSpeed = aimingMovementSpeed;
+            movementSpeed = aimingMovementSpeed * slowFactor;
         }
     }
 
@@ -220,7 +223,7 @@ public class Titan_PlayerController : MonoBehaviour
         lastLookedDirection.Normalize();
         if (endOfAiming)
         {
-            movementSpeed = BASE_MOVEMENT_SPEED;
+            movementSpeed = BASE_MOVEMENT_SPEED * slowFactor;
             shootingRecoil = SHOOTING_RECOIL_TIME;
             onPlayer = false;
             endOfAiming = false;
@@ -274,14 +277,14 @@ public class Titan_PlayerController : MonoBehaviour
     {
         if (dodging) 
         {
-            movementSpeed = dodgingSpeed;
+            movementSpeed = dodgingSpeed * slowFactor;
             
             // The dodge ends once dodgeTime reaches zero. Then the cooldown starts, speed returns
-            // to base and invincibility ends.
+            // to base (still slowed inside a slow zone) and invincibility ends.
             if (dodgeTime <= 0) 
             {
                 dodgeCD = BASE_DODGE_CD;
-                movementSpeed = BASE_MOVEMENT_SPEED;
+                movementSpeed = BASE_MOVEMENT_SPEED * slowFactor;
                 invincible = false;
 
                 dodging = false;
@@ -296,12 +299,14 @@ public class Titan_PlayerController : MonoBehaviour
     /// </summary>
     public void SlowDown(float speed)
     {
+        slowFactor = speed;
         movementSpeed = movementSpeed * speed;
     }
 
     public void SpeedUp()
     {
         // This restores base speed, not the speed before slowing.
+        slowFactor = 1f;
         movementSpeed = BASE_MOVEMENT_SPEED;
     }
 }

@@ -19,6 +19,7 @@ public class TurnipShield : MonoBehaviour
 
     void SetTurnips()
     {
+        currentTurnips.Clear();
         foreach(GameObject obj in turnips)
         {
             currentTurnips.Add(obj);
@@ -26,8 +27,7 @@ public class TurnipShield : MonoBehaviour
     }
 
     /// <summary>
-    /// SetTurnips appends without clearing, so any turnips still left appear twice; hiding the
-    /// extra copy later hides an already hidden object.
+    /// Lists every turnip again, so the turnips still left are not listed twice.
     /// </summary>
     public void ActivateTurnips()
     {

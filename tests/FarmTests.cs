@@ -231,6 +231,12 @@ public class FarmTests
         UseSlot(KeyCode.Alpha1);
         Assert.Equal("seed_grown", Tiles.GetTileName(Cell));
         Assert.Equal("Hoe", toolbar.slots[0].itemName);
+
+        Vector3Int left = new Vector3Int(-1, 2, 0);
+        Tiles.interactableMap.SetTile(left, Tiles.interactableTile);
+        Play.Teleport(new Vector3(-0.5f, 2.5f, 0));
+        Play.Press(KeyCode.E);
+        Assert.Equal("Summer_Plowed", Tiles.GetTileName(left));
     }
 
     [Fact]

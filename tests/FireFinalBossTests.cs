@@ -291,20 +291,24 @@ public class FireFinalBossTests
         Assert.True(texts.textBox.activeSelf);
         Assert.Equal(texts.win, texts.mesh.text);
         Assert.Equal(3, hunter.currentHP);
+        Shoot(0, 1);
+        Run(1.5f);
+        Assert.Equal(0, boss.currentHP);
+        Assert.All(boss.phaseShield.turnips, t => Assert.False(t.activeSelf));
     }
 
     [Fact]
-    public void ArrowsDoNothingToTheShieldedFinalBossAndLoseTurnipStopsAtZero()
+    public void ArrowsDoNothingToTheFinalBossBeforeItsShieldFallsAndLoseTurnipStopsAtZero()
     {
         Load();
         FinalBossFight boss = Play.Find<FinalBossFight>();
         Play.Teleport(new Vector3(0, 102, 0));
-        Run(3.1f);
         Play.Teleport(new Vector3(0, 108.5f, 0));
         Shoot(0, 1);
         Run(0.2f);
         Assert.Equal(3, boss.currentHP);
         Assert.NotNull(Play.Find<Arrow>());
+        Run(3);
         boss.LoseTurnip();
         Assert.Equal(1, boss.currentShieldCounter);
         boss.LoseTurnip();

@@ -67,6 +67,7 @@ public class TitanPlayerTests
         float pullSpeed = controller.arrowPullbackSpeed;
         Engine.SetKey(KeyCode.E, true);
         Engine.Step(2);
+        Assert.Equal(-90f, arrow.transform.rotation.eulerAngles.z, 3);
         Assert.True(arrow.transform.position.y - PlayerPosition.y < 1.1f);
         Assert.True(controller.arrowPullbackSpeed > pullSpeed);
         Engine.Step(6);
@@ -218,10 +219,17 @@ public class TitanPlayerTests
         Titan_PlayerController controller = Controller;
         Object.Instantiate(Play.Find<IceBossFight>().slowCirclePrefab, Vector3.zero, Quaternion.identity);
         Engine.Step();
-        float slowed = controller.BASE_MOVEMENT_SPEED * Play.Find<Titan_Player>().slowedSpeed;
+        float factor = Play.Find<Titan_Player>().slowedSpeed;
+        float slowed = controller.BASE_MOVEMENT_SPEED * factor;
         Assert.Equal(slowed, controller.movementSpeed, 4);
         Play.Move(1, 0, 0.5f);
         Assert.Equal(slowed * 0.5f, PlayerPosition.x, 3);
+        Engine.SetKey(KeyCode.E, true);
+        Engine.Step(5);
+        Assert.Equal(controller.aimingMovementSpeed * factor, controller.movementSpeed, 4);
+        Engine.SetKey(KeyCode.E, false);
+        Engine.Step();
+        Assert.Equal(slowed, controller.movementSpeed, 4);
 
         Engine.Run(5);
         Assert.Equal(controller.BASE_MOVEMENT_SPEED, controller.movementSpeed);

@@ -141,11 +141,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Rotation is not kept by the stand-in; only the identity is ever passed.
+    /// A rotation kept as its Euler angles in degrees, as given (not wrapped to 0..360).
     /// </summary>
     public struct Quaternion
     {
+        public Vector3 eulerAngles;
+
         public static Quaternion identity => new Quaternion();
+
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
     }
 
     /// <summary>
@@ -178,6 +182,7 @@ namespace UnityEngine
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+        public static int FloorToInt(float f) => (int)Math.Floor(f);
         internal static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
     }
 

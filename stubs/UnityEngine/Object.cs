@@ -233,6 +233,8 @@ namespace UnityEngine
 
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
+        public Quaternion rotation { get; set; }
+
         internal Vector3 lossyScale => parent is null ? localScale : Scale(parent.lossyScale, localScale);
 
         public Vector3 position
@@ -268,10 +270,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Rotation only turns sprites, which the stand-in does not draw, so it is not kept.
+        /// Adds the angles to the rotation, which only turns sprites.
         /// </summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
+            rotation = Quaternion.Euler(rotation.eulerAngles.x + xAngle, rotation.eulerAngles.y + yAngle, rotation.eulerAngles.z + zAngle);
         }
 
         internal override void Cloned()
