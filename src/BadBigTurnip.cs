@@ -39,8 +39,10 @@ public class BadBigTurnip : MonoBehaviour
 
     private IEnumerator Explosion()
     {
-        // Removing the renderer hides the turnip while the explosion child keeps playing.
+        // Removing the renderer hides the turnip while the explosion child keeps playing; removing
+        // the collider keeps a second touch from starting the explosion again.
         Destroy(GetComponent<SpriteRenderer>());
+        Destroy(GetComponent<Collider2D>());
         explosion.SetActive(true);
 
         yield return new WaitForSeconds(animTime);

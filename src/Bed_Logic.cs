@@ -22,6 +22,8 @@ public class Bed_Logic : MonoBehaviour
     {
         if (inRange && Input.GetKeyDown(KeyCode.E))
         {
+            // A press during the fade starts it again instead of passing a second day.
+            StopAllCoroutines();
             StartCoroutine(ChangeDay());
         }
     }

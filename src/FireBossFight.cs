@@ -85,13 +85,13 @@ public class FireBossFight : MonoBehaviour
     /// </summary>
     void Start()
     {
-        // SetupFight runs before dragonScript is filled, so the start fire ray size is applied to
-        // an empty list unless entries were set in the inspector.
-        SetupFight();
+        // SetupFight runs after dragonScript is filled, so the start fire ray size reaches every
+        // dragon.
         foreach(GameObject dragon in dragons)
         {
             dragonScript.Add(dragon.GetComponent<SmallDragon>());
         }
+        SetupFight();
     }
 
     // Update is called once per frame
@@ -261,7 +261,7 @@ public class FireBossFight : MonoBehaviour
 
     protected void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.tag == "Arrow" && currentHP > 0)
+        if (collision.tag == "Arrow" && fighting && currentHP > 0)
         {
             TakeDamage();
         }

@@ -16,10 +16,10 @@ public class Fireball : MonoBehaviour {
         player = GameObject.FindGameObjectWithTag("Player");
         rb = GetComponent<Rigidbody2D>();
         playerPos = new Vector3(player.transform.position.x, player.transform.position.y, 0);
-        // The direction is not normalized, so the speed grows with the distance to the player;
-        // twice as far means twice as fast.
+        // The direction is normalized, so every fireball flies at fireballSpeed however far the
+        // player is.
         direction = new Vector3(playerPos.x - transform.position.x, playerPos.y - transform.position.y, 0);
-        rb.velocity = direction * fireballSpeed;
+        rb.velocity = direction.normalized * fireballSpeed;
 	}
 	
 	void Update () {

@@ -285,7 +285,7 @@ public class IceBossFight : MonoBehaviour
     }
 
     protected void OnTriggerEnter2D(Collider2D collision) {
-        if(collision.tag == "Arrow")
+        if(collision.tag == "Arrow" && currentHealth > 0)
         {
             TakeDamage();
         }

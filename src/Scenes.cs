@@ -502,7 +502,7 @@ public static class Scenes
         eruption.explosion = Hazard("Explosion", 0, 0, eruption.transform, 1, 1, false);
         GameObject fireball = Hazard("Fireball", 0, 0, Prefabs(), 0.5f, 0.5f, true);
         fireball.AddComponent<Rigidbody2D>();
-        fireball.AddComponent<Fireball>().fireballSpeed = 1;
+        fireball.AddComponent<Fireball>().fireballSpeed = 7;
         FireballDeath(ox - 6.75f, oy + 5, 0.5f, 18);
         FireballDeath(ox + 6.75f, oy + 5, 0.5f, 18);
         FireballDeath(ox, oy + 13.75f, 14, 0.5f);

@@ -16,13 +16,13 @@ public class ShieldTurnip : MonoBehaviour
     private void Start()
     {
         centerObjectPosition = centerObject.transform.position;
+        angle = offset;
     }
 
     void Update()
     {
-        // offset is taken off every frame's deltaTime, so a nonzero offset changes the angular
-        // speed rather than the start angle.
-        angle += (Time.deltaTime - offset) * direction * speed;
+        // offset is the start angle; the angle then turns at speed radians a second.
+        angle += Time.deltaTime * direction * speed;
         float x = Mathf.Cos(angle) * radiusOffset;
         float y = Mathf.Sin(angle) * radiusOffset;
         transform.position = new Vector3(centerObjectPosition.x + x, centerObjectPosition.y + y, 0);

@@ -110,6 +110,7 @@ public class StoneBossFight : MonoBehaviour
         bossCurrentHP = bossMaxHP;
         entranceBlock.SetActive(false);
         fighting = false;
+        charging = false;
         // The boss stays invincible until FightStart lowers the flag after its delay.
         isInvincible = true;
         isPhase2 = false;
@@ -149,6 +150,9 @@ public class StoneBossFight : MonoBehaviour
     {
         StopAllCoroutines();
         isInvincible = true;
+        invincibleCurrent = 0;
+        charging = false;
+        bossCurrentSpeed = bossBaseSpeed;
         bossMaxSpeed = bossPhase2MaxSpeed;
         bossAcceleration = bossPhase2Acceleration;
         bossCD = bossPhase2CD;
