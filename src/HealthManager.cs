@@ -14,7 +14,7 @@ public class HealthManager : MonoBehaviour
 
     public void showInvincible ()
     {
-        healtUI.showInvnicible();
+        healtUI.showInvincible();
     }
 
     public void stopInvincible ()

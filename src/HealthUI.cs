@@ -35,7 +35,7 @@ public class HealthUI : MonoBehaviour
     /// <summary>
     /// Tints every heart cyan while invincibility is active.
     /// </summary>
-    public void showInvnicible()
+    public void showInvincible()
     {
         
         foreach (Image heart in hearts)

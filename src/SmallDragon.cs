@@ -48,8 +48,8 @@ public class SmallDragon : MonoBehaviour
         // so the loop ends.
         while(transform.position != destinationPos)
         {
-            float singStep = speed * Time.deltaTime;
-            transform.position = Vector3.MoveTowards(transform.position, destinationPos, singStep);
+            float singleStep = speed * Time.deltaTime;
+            transform.position = Vector3.MoveTowards(transform.position, destinationPos, singleStep);
             // Each step waits waitTime seconds, so flight speed depends on both speed and
             // waitTime.
             yield return new WaitForSeconds (waitTime);

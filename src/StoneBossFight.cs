@@ -207,8 +207,8 @@ public class StoneBossFight : MonoBehaviour
         charging = true;
         while(transform.position != targetPosition)
         {
-            float singStep = bossCurrentSpeed * Time.fixedDeltaTime;
-            transform.position = Vector3.MoveTowards(transform.position, targetPosition, singStep);
+            float singleStep = bossCurrentSpeed * Time.fixedDeltaTime;
+            transform.position = Vector3.MoveTowards(transform.position, targetPosition, singleStep);
             yield return new WaitForSeconds(bossChargeSpeed);
         }
         charging = false;

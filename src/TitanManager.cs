@@ -6,7 +6,7 @@ using UnityEngine;
 public class TitanManager : MonoBehaviour
 {
     public static TitanManager instance;
-    public HealthManager healtManager;
+    public HealthManager healthManager;
     public RuneManager runeManager;
     public RespawnManager respawnManager;
     public FadeManager fadeManager;
@@ -24,7 +24,7 @@ public class TitanManager : MonoBehaviour
         {
             instance = this;
         }
-        healtManager = GetComponent<HealthManager>();
+        healthManager = GetComponent<HealthManager>();
         runeManager = GetComponent<RuneManager>();
         respawnManager = GetComponent<RespawnManager>();
         fadeManager = GetComponent<FadeManager>();

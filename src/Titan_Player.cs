@@ -32,7 +32,7 @@ public class Titan_Player : MonoBehaviour
 
         playerController = GetComponent<Titan_PlayerController>();
         isInvincible = playerController.invincible;
-        healthManager = TitanManager.instance.healtManager;
+        healthManager = TitanManager.instance.healthManager;
         respawnManager = TitanManager.instance.respawnManager;
     }
 

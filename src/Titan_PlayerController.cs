@@ -105,7 +105,7 @@ public class Titan_PlayerController : MonoBehaviour
     void ProcessInputs()
     {
         // Default movementDirection at Vector2.zero (stationary)
-        // When displacementDirection has a value (eg. when moving)
+        // When movementDirection has a value (eg. when moving)
         // lastMovement is updated as well
         // Last movement is used for precise control of bow and arrow
         movementDirection = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
