@@ -20,8 +20,7 @@ public class FarmManager : MonoBehaviour
         // passed.
         foreach (var tile in plowedTiles)
         {
-            Vector3Int position1 = tile.position;
-            CheckGrown(position1);
+            CheckGrown(tile.position);
         }
     }
 
@@ -37,7 +36,7 @@ public class FarmManager : MonoBehaviour
     /// </summary>
     public int GetDaysWaited(Vector3Int position)
     {
-        return (GetTileByPosition(position)).GetDaysWaited();
+        return GetTileByPosition(position).GetDaysWaited();
     }
 
     public void ResetDayWaited(Vector3Int position)

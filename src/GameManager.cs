@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
     private void Awake()
     {
         // The first instance becomes the shared one; any later one destroys its own GameObject.
-        if (instance != null & instance != this)
+        if (instance != null && instance != this)
         {
             Destroy(this.gameObject);
         }
