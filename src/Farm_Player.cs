@@ -106,11 +106,11 @@ public class Farm_Player : MonoBehaviour
 
     public int SellTurnips(int turnipPricing)
     {
-        int sum = inventory.SellItem(turnip);
+        int sold = inventory.SellItem(turnip);
         GameManager.instance.uiManager.RefreshAll();
         // Money rises by the number sold times the price, e.g. 5 × 12 = 60.
-        money += sum * turnipPricing;
-        return sum;
+        money += sold * turnipPricing;
+        return sold;
     }
 
     public bool BuyTurnips(int turnipPricing, int buyCount)

@@ -278,9 +278,9 @@ public class OldManChat : MonoBehaviour
     {
         // Sells the player's turnips at today's price and returns how many were sold. The profit
         // shown is that count times the same price, e.g. 5 at 12 gives 60.
-        int sum = shopManager.SellTurnips();
-        int profit = sum * shopManager.GetCurrentTurnipPricing();
-        shopSellDialogue.sentences.Add("Du hast " + sum.ToString() + " Rüben verkauft und damit " + profit.ToString() + " verdient.");
+        int sold = shopManager.SellTurnips();
+        int profit = sold * shopManager.GetCurrentTurnipPricing();
+        shopSellDialogue.sentences.Add("Du hast " + sold.ToString() + " Rüben verkauft und damit " + profit.ToString() + " verdient.");
         ResetButtons();
         TriggerDialogue(shopSellDialogue);
     }
